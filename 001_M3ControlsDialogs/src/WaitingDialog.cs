@@ -139,6 +139,11 @@ namespace M3Controls.Dialogs
 			{
 				components.Dispose();
 			}
+			// Mono re-enables the owner only when a modal form closes, not when it is disposed.
+			if (disposing && base.Owner != null)
+			{
+				base.Owner.Enabled = true;
+			}
 			base.Dispose(disposing);
 		}
 

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using M3Controls.InfoPanels;
 using M3U8;
+using Group = M3U8.Group;
 using XtreamParser;
 
 namespace M3_Uditor.Forms
@@ -48,7 +49,8 @@ namespace M3_Uditor.Forms
             ReturnedPlaylist = new Playlist(false);
 
 
-            Regex rgx = new Regex(@"[^/]+?(?<port>\d+)", RegexOptions.None, TimeSpan.FromMilliseconds(150));
+            // The port is the digits after the host's colon, as in http://127.0.0.1:8080.
+            Regex rgx = new Regex(@"[^/:]+:(?<port>\d+)", RegexOptions.None, TimeSpan.FromMilliseconds(150));
             var match = rgx.Match(_server);
             if (match.Success)
             {
@@ -56,7 +58,7 @@ namespace M3_Uditor.Forms
             }
             else
             {
-                // A server address with no digits falls back to the default HTTP port.
+                // A server address with no port falls back to the default HTTP port.
                 _port = 80;
             }
 
@@ -68,7 +70,12 @@ namespace M3_Uditor.Forms
             {
                 case CloseReason.UserClosing:
                     // Closing by the user is refused and only marks Error, so the dialog stays
-                    // open until DialogResult is set once the import ends.
+                    // open until DialogResult is set once the import ends. Mono reports that close
+                    // as UserClosing too, so it is let through once DialogResult is OK.
+                    if (DialogResult == DialogResult.OK)
+                    {
+                        break;
+                    }
                     e.Cancel = true;
                     Error = true;
                     break;

@@ -234,8 +234,9 @@ namespace M3_Uditor.Forms
                 rCount++;
             }
 
-            //Update the scrollbar maximum
-            vScrollBarPanel.Maximum = yOffset - panelListings.Height;
+            //Update the scrollbar maximum, never below its minimum of 0, which would scroll the
+            //listings down when they fit
+            vScrollBarPanel.Maximum = Math.Max(0, yOffset - panelListings.Height);
         }
 
         private void FormEpgViewer_Resize(object sender, EventArgs e)

@@ -45,6 +45,34 @@ namespace M3Uditor.Tests
         }
 
         [Fact]
+        public void AnImportEndsInErrorWhenACategoryIdIsNotANumber()
+        {
+            var server = StandIn.Faulty("[{\"category_id\":\"news\",\"category_name\":\"News\"}]");
+            StandIn.OnUiThread(() =>
+            {
+                using (var form = new FormStartXtreamImport(server, "demo", "secret", new XtreamCodes.Channels { Live = true }))
+                {
+                    Assert.True(StandIn.ShowDialog(form), "the import did not end by itself");
+                    Assert.True(form.Error);
+                }
+            });
+        }
+
+        [Fact]
+        public void TheEpgViewerShowsAnErrorWhenTheAnswerIsNotEpg()
+        {
+            var credentials = new PlaylistCredentials { ServerUri = "http://127.0.0.1", Port = new System.Uri(StandIn.Faulty("<html></html>")).Port, Username = "demo", Password = "secret" };
+            StandIn.OnUiThread(() =>
+            {
+                using (var form = new FormEpgViewer(new Playlist(false) { Credentials = credentials }, new Stream { StreamId = 101 }))
+                {
+                    var closed = StandIn.MessageBoxesClosed;
+                    Assert.True(StandIn.ShowDialog(form, () => StandIn.MessageBoxesClosed > closed && StandIn.MessageBoxes().Length == 0), "no error was shown");
+                }
+            });
+        }
+
+        [Fact]
         public void OnlyFullCredentialsCanConnectAndTheViewerClosesAtOnceWithout()
         {
             Assert.True(new PlaylistCredentials { ServerUri = "http://localhost", Port = 80, Username = "demo", Password = "secret" }.CanConnect);

@@ -2,8 +2,13 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Runtime.ExceptionServices;
+using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -43,6 +48,49 @@ namespace M3Uditor.Tests
         {
             _server.Kill();
             _server.Dispose();
+        }
+
+        /// <summary>
+        /// Starts a faulty server on a free port: it accepts every account and answers every action
+        /// with body. Returns its address, http://127.0.0.1:PORT.
+        /// </summary>
+        public static string Faulty(string body)
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            var url = $"http://127.0.0.1:{((IPEndPoint)free.LocalEndpoint).Port}";
+            free.Stop();
+            var listener = new HttpListener();
+            listener.Prefixes.Add(url + "/");
+            listener.Start();
+            Task.Run(() =>
+            {
+                while (true)
+                {
+                    var context = listener.GetContext();
+                    var data = Encoding.UTF8.GetBytes(context.Request.QueryString["action"] == null ? "{\"user_info\":{\"auth\":1}}" : body);
+                    context.Response.OutputStream.Write(data, 0, data.Length);
+                    context.Response.Close();
+                }
+            });
+            return url;
+        }
+
+        /// <summary>How many message boxes ShowDialog has closed; it closes each one as it shows.</summary>
+        public static int MessageBoxesClosed { get; private set; }
+
+        /// <summary>The message boxes open on any thread.</summary>
+        public static Form[] MessageBoxes()
+        {
+            try
+            {
+                return Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray();
+            }
+            catch (InvalidOperationException)
+            {
+                // Another thread opened or closed a form while they were read.
+                return MessageBoxes();
+            }
         }
 
         /// <summary>
@@ -111,6 +159,18 @@ namespace M3Uditor.Tests
             {
                 timer.Tick += (s, e) =>
                 {
+                    foreach (var box in MessageBoxes().Where(f => f.IsHandleCreated))
+                    {
+                        try
+                        {
+                            box.BeginInvoke((MethodInvoker)box.Close);
+                            MessageBoxesClosed++;
+                        }
+                        catch (InvalidOperationException)
+                        {
+                            // It closed on its own thread meanwhile.
+                        }
+                    }
                     if (done != null && done())
                     {
                         ended = true;

@@ -15,6 +15,11 @@ namespace M3_Uditor.Forms
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            // The loading animation holds on to the form until it is stopped.
+            if (disposing)
+            {
+                System.Drawing.ImageAnimator.StopAnimate(_loadingCircle, FrameChanged);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

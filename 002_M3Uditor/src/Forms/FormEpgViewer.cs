@@ -72,10 +72,25 @@ namespace M3_Uditor.Forms
                 return;
             }
 
-            WebClient wc = new WebClient();
-            string path = $"{_playlist.Credentials.ServerWithPort}/player_api.php?username={_playlist.Credentials.Username}&password={_playlist.Credentials.Password}&action=get_simple_data_table&stream_id={stream_id}";
-            string jstring = wc.DownloadString(path);
-            epg_listings = JsonConvert.DeserializeObject<EpgListings>(jstring);
+            using (WebClient wc = new WebClient())
+            {
+                string path = $"{_playlist.Credentials.ServerWithPort}/player_api.php?username={_playlist.Credentials.Username}&password={_playlist.Credentials.Password}&action=get_simple_data_table&stream_id={stream_id}";
+                try
+                {
+                    string jstring = wc.DownloadString(path);
+                    epg_listings = JsonConvert.DeserializeObject<EpgListings>(jstring);
+                }
+                catch (Exception ex) when (ex is WebException || ex is JsonException)
+                {
+                    //unreachable server or data that is not epg
+                    MessageBox.Show("An error occured while loading epg data.", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    _loadingError = true;
+                    return;
+                }
+            }
+
+            //an empty or null answer holds no epg data
+            _loadingError = epg_listings?.Entries == null;
         }
 
         //Sort epg listings by date into dictionary
@@ -105,14 +120,14 @@ namespace M3_Uditor.Forms
             await Task.Run(() =>
             {
                 DownloadEpg();
-                if (epg_listings != null)
+                if (!_loadingError)
                 {
                     PopulateLayoutPanels();
                 }
             });
 
-            // A failed credential check leaves epg_listings null, which ends the load here. The
-            // form then keeps showing its message or loading animation.
+            // A failed credential check, a failed download or an empty answer sets _loadingError,
+            // which ends the load here. The form then shows its message.
             if (epg_listings == null || _loadingError)
             {
                 //no epg is available

@@ -92,7 +92,7 @@ namespace M3_Uditor.Forms
 
             // All fetching and building runs on a pool thread. The .Result calls block that
             // thread, not the UI thread.
-            await Task.Run(() =>
+            Task import = Task.Run(() =>
             {
                 if (_options.Live)
                 {
@@ -131,8 +131,8 @@ namespace M3_Uditor.Forms
                     multiInfoPanel1.TextLeft = "Creating live groups...";
                     foreach (var xc in categories_live)
                     {
-                        // CategoryId must be numeric, because int.Parse throws FormatException
-                        // otherwise and ends the import.
+                        // CategoryId must be numeric. int.Parse throws FormatException otherwise,
+                        // and the import ends with Error below.
                         ReturnedPlaylist.AddGroup(new Group(xc.CategoryName, ReturnedPlaylist)
                         {
                             GroupId = int.Parse(xc.CategoryId)
@@ -303,6 +303,16 @@ namespace M3_Uditor.Forms
                 multiInfoPanel1.TextLeft = "Finished!";
                 Thread.Sleep(500);
             });
+            try
+            {
+                await import;
+            }
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+            {
+                // A category id that is not a number ends the import as a failed fetch does.
+                Error = true;
+                MessageBox.Show("Error fetching data from server", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             
             // Setting DialogResult closes the modal dialog. The caller then reads ReturnedPlaylist
             // and Error.

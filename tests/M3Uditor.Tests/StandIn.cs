@@ -8,7 +8,6 @@ using System.Net.Sockets;
 using System.Runtime.ExceptionServices;
 using System.Text;
 using System.Threading;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -63,7 +62,9 @@ namespace M3Uditor.Tests
             var listener = new HttpListener();
             listener.Prefixes.Add(url + "/");
             listener.Start();
-            Task.Run(() =>
+            // A thread of its own, since it waits for requests for good and the forms' work needs
+            // the pool's threads.
+            new Thread(() =>
             {
                 while (true)
                 {
@@ -72,7 +73,7 @@ namespace M3Uditor.Tests
                     context.Response.OutputStream.Write(data, 0, data.Length);
                     context.Response.Close();
                 }
-            });
+            }) { IsBackground = true }.Start();
             return url;
         }
 

@@ -36,18 +36,18 @@ namespace M3Controls.Dialogs
 		{
 			InitializeComponent();
 			_Method = method;
-			base.Owner = owner;
+			Owner = owner;
 			Text = title + " - " + extra;
 			labelTitle.Text = title;
 			labelExtra.Text = extra;
-			base.ShowInTaskbar = false;
+			ShowInTaskbar = false;
 			// Manual placement overrides the CenterScreen value set in InitializeComponent, so the
 			// Location below is used.
-			base.StartPosition = FormStartPosition.Manual;
+			StartPosition = FormStartPosition.Manual;
 			// Centre on the owner, which must not be null. For example, an owner at (100,100)
 			// sized 800x600 has centre (500,400), which puts a 485x151 dialog at (258,325).
-			Point point = new Point(owner.Location.X + owner.Width / 2, owner.Location.Y + owner.Height / 2);
-			base.Location = new Point(point.X - Width / 2, point.Y - Height / 2);
+			Point centre = new Point(owner.Location.X + owner.Width / 2, owner.Location.Y + owner.Height / 2);
+			Location = new Point(centre.X - Width / 2, centre.Y - Height / 2);
 			_CanCancel = canCancel;
 			if (canCancel)
 			{
@@ -69,7 +69,7 @@ namespace M3Controls.Dialogs
 
 		private void WaitingDialog_Shown(object sender, EventArgs e)
 		{
-			base.ControlBox = false;
+			ControlBox = false;
 			_Thread = new Thread((ThreadStart)delegate
 			{
 				_Method();
@@ -97,9 +97,8 @@ namespace M3Controls.Dialogs
 			{
 				using (SolidBrush brush = new SolidBrush(labelExtra.ForeColor))
 				{
-					StringFormat stringFormat2 = stringFormat;
-					StringAlignment alignment = (stringFormat.LineAlignment = StringAlignment.Center);
-					stringFormat2.Alignment = alignment;
+					stringFormat.Alignment = StringAlignment.Center;
+					stringFormat.LineAlignment = StringAlignment.Center;
 					e.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SingleBitPerPixelGridFit;
 					e.Graphics.DrawString(labelExtra.Text, labelExtra.Font, brush, labelExtra.ClientRectangle, stringFormat);
 				}
@@ -113,9 +112,8 @@ namespace M3Controls.Dialogs
 			{
 				using (SolidBrush brush = new SolidBrush(labelTitle.ForeColor))
 				{
-					StringFormat stringFormat2 = stringFormat;
-					StringAlignment alignment = (stringFormat.LineAlignment = StringAlignment.Center);
-					stringFormat2.Alignment = alignment;
+					stringFormat.Alignment = StringAlignment.Center;
+					stringFormat.LineAlignment = StringAlignment.Center;
 					e.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SingleBitPerPixelGridFit;
 					e.Graphics.DrawString(labelTitle.Text, labelTitle.Font, brush, labelTitle.ClientRectangle, stringFormat);
 				}
@@ -140,9 +138,9 @@ namespace M3Controls.Dialogs
 				components.Dispose();
 			}
 			// Mono re-enables the owner only when a modal form closes, not when it is disposed.
-			if (disposing && base.Owner != null)
+			if (disposing && Owner != null)
 			{
-				base.Owner.Enabled = true;
+				Owner.Enabled = true;
 			}
 			base.Dispose(disposing);
 		}

@@ -128,7 +128,7 @@ namespace M3_Uditor.Forms
 
             // A failed credential check, a failed download or an empty answer sets _loadingError,
             // which ends the load here. The form then shows its message.
-            if (epg_listings == null || _loadingError)
+            if (_loadingError)
             {
                 //no epg is available
                 return;
